@@ -413,8 +413,8 @@ namespace ADMIN
         {
             // Assigned to static members of the program's own MessageBox class, so the choice
             // applies to every later dialog that class shows.
-            ADMIN.MessageBox.AddMessagesToLog = addMessagesToLog;
-            ADMIN.MessageBox.CustomBoxesEnable = customBoxesEnable;
+            MessageBox.AddMessagesToLog = addMessagesToLog;
+            MessageBox.CustomBoxesEnable = customBoxesEnable;
         }
 
 
@@ -466,7 +466,7 @@ namespace ADMIN
 
                         // Answering Yes ends the program with saving; answering No resumes the
                         // application after the failed event.
-                        PROCKI.Exit(true);
+                        INIT.Exit(true);
                 }
 
             }
