@@ -193,7 +193,7 @@ namespace IP_Konfig
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(515, 260);
+            this.ClientSize = new System.Drawing.Size(527, 260);
             this.Controls.Add(this.listAdresy);
             this.Controls.Add(this.labelNazwa);
             this.Controls.Add(this.tbNazwa);
