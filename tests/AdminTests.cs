@@ -94,7 +94,10 @@ namespace Tests
             ini.WriteValue("ONE", "a", "1");
             ini.WriteValue("TWO", "a", "2");
             ini.WriteValue("ONE", "b", "3");
+            ini.WriteValue("", "g", "4");
+            ini.WriteValue("", "g", "5");
             Assert.True(ini.WriteIni(file));
+            Assert.StartsWith("g=5\r\n\r\n[ONE]", File.ReadAllText(file));
 
             var read = new INI_FILES(file, false, true);
             Assert.True(read.ReadIni(file));
@@ -102,6 +105,10 @@ namespace Tests
             Assert.Equal("2", read.ReadValue("TWO", "a"));
             Assert.Equal("3", read.ReadValue("ONE", "b"));
             Assert.True(read.getSectionLine("TWO") > read.getSectionLine("ONE"));
+
+            // A failed save (an empty list cannot be encrypted) leaves the old file as it was.
+            Assert.False(new INI_FILES().WriteIni(file));
+            Assert.Equal("5", new INI_FILES(file, false, true).ReadValue("", "g"));
         }
 
         [Fact]

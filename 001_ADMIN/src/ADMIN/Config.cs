@@ -378,8 +378,9 @@ namespace ADMIN
                 return false;
             }
 
-            // Unlike the other methods this one does not call InitIni, so an earlier read, write
-            // or load must have created ini.
+            // InitIni loads the file first, as in the other methods, so a removal before any read
+            // or write works on the file's content.
+            InitIni();
             return ini.RemoveValue(Section, Key);
         }
 

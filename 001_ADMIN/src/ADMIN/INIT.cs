@@ -376,10 +376,10 @@ namespace ADMIN
             // false.
             try
             {
-                // Opened writable under the current user's hive. If the key does not exist,
-                // OpenSubKey returns null and the next call throws into the catch.
-                RegistryKey StartRG = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true);
-
+                // Opened writable under the current user's hive and closed when the if below ends.
+                // If the key does not exist, OpenSubKey returns null and the next call throws into
+                // the catch.
+                using(RegistryKey StartRG = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true))
                 /// Sprawdzanie czy włączyć program do uruchamiania z Windowsem.
                 if(RunWithWindows == true) {
                     // The full executable path is written again on every call, so when the setting

@@ -373,14 +373,6 @@ namespace ADMIN
 
             try {
 
-                /// gdy plik istnieje to go kasujemy
-                if(File.Exists(filename)) {
-                    // The old file is deleted before the new text is built. If a later step
-                    // throws, no file is left; for example, an empty list with IsEncrypted set
-                    // makes EncryptData throw, and the method returns false.
-                    File.Delete(filename);
-                }
-
                 /// Zapis pliku
                 string line;
                 string toWrite = "";
@@ -406,7 +398,15 @@ namespace ADMIN
 
 
                 /// Zapisywanie wszystkich rzeczy.
-                File.WriteAllText(filename, toWrite);
+                // The text goes to a temporary file first, and the old file is replaced only after
+                // that write succeeded, so a failure at any step leaves the old file as it was.
+                File.WriteAllText(filename + ".tmp", toWrite);
+
+                /// gdy plik istnieje to go kasujemy
+                if(File.Exists(filename)) {
+                    File.Delete(filename);
+                }
+                File.Move(filename + ".tmp", filename);
 
                 // Reached only when the whole text was written.
                 result = true;
@@ -456,13 +456,13 @@ namespace ADMIN
         /// <returns></returns>
         private string getKeyString(string wiersz) {
 
-            // The whole line is lowered, and the key keeps any spaces before the '='. Example: "
-            // Name = x" gives "name " with a trailing space, which does not match a lookup for
-            // "Name". A line starting with '=' or without one gives null.
+            // The whole line is lowered and the spaces around the key are dropped. Example: "
+            // Name = x" gives "name", which matches a lookup for "Name". A line starting with '='
+            // or without one gives null.
             string Line = removeBeginSpaces(wiersz).ToLower();
             /// Pobranie klucza.
             if(Line.IndexOf('=') > 0) {
-                return Line.Substring(0, Line.IndexOf('=')).ToLower();
+                return removeEndSpaces(Line.Substring(0, Line.IndexOf('='))).ToLower();
             }
 
             return null;
@@ -566,8 +566,8 @@ namespace ADMIN
         private int getLine(string Section, string Key) {
             int i;
 
-            /// Zapętlenie po każdej linii
-            if(file.Count > 0) {
+            /// Zapętlenie po każdej linii; brak nazwanej sekcji to brak klucza.
+            if(file.Count > 0 && (String.IsNullOrEmpty(Section) || getSectionLine(Section) > -1)) {
                 /// Start na następnej linii, poza linią z [sekcją]
                 for(i = getSectionLine(Section) + 1; i < file.Count; i++) {
 
@@ -691,15 +691,19 @@ namespace ADMIN
             /// pliku ini.
             if(line < 0) {
                 /// Jak nie jest globalaną sekcją
-                if(String.IsNullOrEmpty(Section) == false)
+                if(String.IsNullOrEmpty(Section) == false) {
                     this.Append(this.addKlamerki(Section));
+                    line = file.Count - 1;
+                }
 
                 // For a newly appended header the key is appended directly after it, because both
-                // go to the end of the list.
+                // go to the end of the list. A new global key goes in before the first header.
                 Keyline = getLine(line, Key);
-                if(Keyline > 0)
+                if(Keyline > -1)
                     /// gdy istnieje klucz to go zamieniamy
                     file[Keyline] = Key + "=" + valP;
+                else if(line < 0)
+                    Insert(file.Cast<object>().TakeWhile(l => !isSection(l.ToString())).Count(), Key + "=" + valP);
                 else
                     /// gdy nie istnieje klucz to dodajemy nowy
                     Append(Key + "=" + valP);
@@ -738,8 +742,8 @@ namespace ADMIN
         /// <returns></returns>
         public bool RemoveValue(string Section, string Key) {
 
-            // Removes only the first matching line in the section. A missing section is searched
-            // from the top of the list, as in getLine.
+            // Removes only the first matching line in the section. A missing section has no keys,
+            // as in getLine.
             int line = getLine(Section, Key);
 
             if(line > -1) {
