@@ -565,11 +565,12 @@ namespace ADMIN
         /// <returns></returns>
         private int getLine(string Section, string Key) {
             int i;
+            int SectionLine = getSectionLine(Section);
 
             /// Zapętlenie po każdej linii; brak nazwanej sekcji to brak klucza.
-            if(file.Count > 0 && (String.IsNullOrEmpty(Section) || getSectionLine(Section) > -1)) {
+            if(file.Count > 0 && (String.IsNullOrEmpty(Section) || SectionLine > -1)) {
                 /// Start na następnej linii, poza linią z [sekcją]
-                for(i = getSectionLine(Section) + 1; i < file.Count; i++) {
+                for(i = SectionLine + 1; i < file.Count; i++) {
 
                     /// Jeżeli następna sekcja, to nie znaleziono klucza.
                     if(this.isSection(file[i].ToString()))
