@@ -1,6 +1,6 @@
 /*
  * The library's message box. Inside namespace ADMIN the global MessageBoxButtons and
- * MessageBoxIcon enums of MessageBox2.cs are the ones meant; they are mapped onto the Windows
+ * MessageBoxIcon enums of MessageBoxEnums.cs are the ones meant; they are mapped onto the Windows
  * Forms dialog, whose answer is returned and, when AddMessagesToLog is set, written to the log.
  */
 using System.Windows.Forms;
