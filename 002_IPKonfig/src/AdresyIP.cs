@@ -80,30 +80,30 @@ namespace IP_Konfig
             {
                 return Add(id, dhcp, nazwa, karta, ip, maska, brama, dns1, dns2);
             }
-            int found_id = -1;
+            int found_index = -1;
             for (int i = 0; i < adresyIP.Count; i++)
             {
                 if (adresyIP[i].ID == id)
                 {
-                    found_id = i;
+                    found_index = i;
                     break;
                 }
             }
-            if (found_id < 0)
+            if (found_index < 0)
             {
                 return Add(id, dhcp, nazwa, karta, ip, maska, brama, dns1, dns2);
             }
 
-            adresyIP[found_id].DHCP = dhcp;
-            adresyIP[found_id].Nazwa = nazwa;
-            adresyIP[found_id].Karta = karta;
-            adresyIP[found_id].IP = ip;
-            adresyIP[found_id].Maska = maska;
-            adresyIP[found_id].Brama = brama;
-            adresyIP[found_id].DNS1 = dns1;
-            adresyIP[found_id].DNS2 = dns2;
+            adresyIP[found_index].DHCP = dhcp;
+            adresyIP[found_index].Nazwa = nazwa;
+            adresyIP[found_index].Karta = karta;
+            adresyIP[found_index].IP = ip;
+            adresyIP[found_index].Maska = maska;
+            adresyIP[found_index].Brama = brama;
+            adresyIP[found_index].DNS1 = dns1;
+            adresyIP[found_index].DNS2 = dns2;
             Save();
-            return found_id;
+            return found_index;
         }
 
         public void remove(int ID)

@@ -139,12 +139,12 @@ namespace ADMIN
 
             try {
 
-                // The fallback starts in isok and PROCKI.setBool receives it by ref. Whatever isok
+                // The fallback starts in result and PROCKI.setBool receives it by ref. Whatever result
                 // holds afterwards is returned, and an exception returns the fallback.
-                var isok = valueIfNull;
-                PROCKI.setBool(Config.ReadValue(Section, Key), ref isok, true);
+                var result = valueIfNull;
+                PROCKI.setBool(Config.ReadValue(Section, Key), ref result, true);
 
-                return isok;
+                return result;
             }
             catch {
 
@@ -168,11 +168,11 @@ namespace ADMIN
             }
 
             try {
-                var isok = valueIfNull;
+                var result = valueIfNull;
                 // Same pattern as ReadBoolValue, with PROCKI.setInt doing the parsing.
-                PROCKI.setInt(Config.ReadValue(Section, Key), ref isok, true);
+                PROCKI.setInt(Config.ReadValue(Section, Key), ref result, true);
 
-                return isok;
+                return result;
             }
             catch {
 
@@ -194,10 +194,10 @@ namespace ADMIN
             }
 
             try {
-                var isok = valueIfNull;
-                PROCKI.setDouble(Config.ReadValue(Section, Key), ref isok, true);
+                var result = valueIfNull;
+                PROCKI.setDouble(Config.ReadValue(Section, Key), ref result, true);
 
-                return isok;
+                return result;
             }
             catch {
 

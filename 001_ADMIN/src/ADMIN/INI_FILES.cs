@@ -126,8 +126,8 @@ namespace ADMIN
             if(password == null) {
                 throw new ArgumentNullException("password");
             }
-            var decodeedByte = DecryptData(System.Convert.FromBase64String(data), password, PaddingMode.ISO10126);
-            return Encoding.UTF8.GetString(decodeedByte);
+            var decodedBytes = DecryptData(System.Convert.FromBase64String(data), password, PaddingMode.ISO10126);
+            return Encoding.UTF8.GetString(decodedBytes);
         }
 
         /// <summary>

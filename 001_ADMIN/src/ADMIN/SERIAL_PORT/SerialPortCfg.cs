@@ -160,7 +160,7 @@ namespace ADMIN.SERIAL_PORT
         }
 
         /// <summary>
-        /// Port handed from CloseCom to the va thread; each CloseCom call overwrites it.
+        /// Port handed from CloseCom to the ClosePortThread thread; each CloseCom call overwrites it.
         /// </summary>
         private static SerialPort spExit = null;
 
@@ -169,7 +169,7 @@ namespace ADMIN.SERIAL_PORT
         /// </summary>
         public static volatile bool reallyClosed = false;
 
-        private static void va()
+        private static void ClosePortThread()
         {
             reallyClosed = false;
             try
@@ -196,7 +196,7 @@ namespace ADMIN.SERIAL_PORT
                     comm.DiscardInBuffer();
                     comm.DiscardOutBuffer();
                     spExit = comm;
-                    Thread thr = new Thread(va);
+                    Thread thr = new Thread(ClosePortThread);
                     reallyClosed = false;
                     thr.Start();
 

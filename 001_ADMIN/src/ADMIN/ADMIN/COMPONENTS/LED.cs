@@ -194,17 +194,17 @@ namespace ADMIN.ADMIN.COMPONENTS
             }
         }
         /// <summary>
-        /// bitmap is shown when the state is OFF, and bitmap_2 for any other state.
+        /// bitmapOFF is shown when the state is OFF, and bitmapON for any other state.
         /// </summary>
-        private void wypelnijLede(Bitmap bitmap, Bitmap bitmap_2)
+        private void wypelnijLede(Bitmap bitmapOFF, Bitmap bitmapON)
         {
             if (_stanLEDy == LEDState.OFF)
             {
-                Leda.BackgroundImage = bitmap;
+                Leda.BackgroundImage = bitmapOFF;
             }
             else
             {
-                Leda.BackgroundImage = bitmap_2;
+                Leda.BackgroundImage = bitmapON;
             }
         }
         private void LED_Load(object sender, EventArgs e)
