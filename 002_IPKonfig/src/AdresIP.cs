@@ -70,8 +70,8 @@ namespace IP_Konfig
             var nic = NICs.getNIC_by_WMI(this.Karta);
 
             if (!this.DHCP)
-                return $"{Nazwa}: {nic.ToString()} -> {IP}";
-            return $"{Nazwa}: {nic.ToString()} -> DHCP";
+                return $"{Nazwa}: {nic} -> {IP}";
+            return $"{Nazwa}: {nic} -> DHCP";
         }
     }
 }

@@ -365,7 +365,7 @@ namespace ADMIN
         {
             RunWithWindows = sett;
 
-            return (CheckRunWithWindows());
+            return CheckRunWithWindows();
         }
         /// <summary>
         /// Sprawdza czy ma włączyć/wyłączyć program do uruchamiania z Windowsem.

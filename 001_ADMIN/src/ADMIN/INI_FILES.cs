@@ -475,14 +475,11 @@ namespace ADMIN
         /// <returns></returns>
         private string getValueString(string wiersz) {
 
-            string result = "";
             /// Pobranie wartości.
             if(wiersz.IndexOf('=') > 0) {
                 // Returns everything after the first '=' unchanged, including leading spaces and
                 // further '=' characters. Example: "k= a=b" returns " a=b".
-                result = wiersz.Substring(wiersz.IndexOf('=') + 1, wiersz.Length - (wiersz.IndexOf('=') + 1));
-
-                return result;
+                return wiersz.Substring(wiersz.IndexOf('=') + 1, wiersz.Length - (wiersz.IndexOf('=') + 1));
             }
             return null;
         }
@@ -606,7 +603,7 @@ namespace ADMIN
 
                     // The file line is passed without lowering because getKeyString lowers it
                     // itself.
-                    if(Key.ToString().ToLower() == this.getKeyString(file[i].ToString()))
+                    if(Key.ToLower() == this.getKeyString(file[i].ToString()))
                         return i;
                 }
             }

@@ -250,7 +250,7 @@ namespace ADMIN.SERIAL_PORT
                     comm.Parity = parity;
                     comm.DataBits = dataBits;
                     comm.StopBits = stopBits;
-                    if ((!String.IsNullOrEmpty(Terminal_koniecLinii)))
+                    if (!String.IsNullOrEmpty(Terminal_koniecLinii))
                     {
                         comm.NewLine = Terminal_koniecLinii;
                     }

@@ -85,7 +85,7 @@ namespace ADMIN.ADMIN.COMPONENTS
         }
    
         /// <summary>
-        /// The two heights equal the designer's MaximumSize and MinimumSize heights. The panel is
+        /// The two heights are the designer's MaximumSize and MinimumSize heights. The panel is
         /// docked to the bottom, so it stays visible at either height.
         /// </summary>
         public bool ShowText
@@ -95,12 +95,12 @@ namespace ADMIN.ADMIN.COMPONENTS
             {
                 if (value)
                 {
-                    this.Height = 44;
+                    this.Height = this.MaximumSize.Height;
                     label1.Visible = true;
                 }
                 else
                 {
-                    this.Height = 33;
+                    this.Height = this.MinimumSize.Height;
                     label1.Visible = false;
 
                 }
