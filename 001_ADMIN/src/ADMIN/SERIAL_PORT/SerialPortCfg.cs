@@ -160,7 +160,7 @@ namespace ADMIN.SERIAL_PORT
         }
 
         /// <summary>
-        /// Port handed from CloseCom to the ClosePortThread thread; each CloseCom call overwrites it.
+        /// Port handed from CloseCom to ClosePortThread; each CloseCom call overwrites it.
         /// </summary>
         private static SerialPort spExit = null;
 
